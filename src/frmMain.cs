@@ -1533,6 +1533,16 @@ namespace EasyDLConfig
 			objapp = null;
 		}
 
+		private Dictionary<string, Microsoft.Office.Interop.Word.Bookmark> GetDocumentBookmarks(Microsoft.Office.Interop.Word.Document objDoc)
+		{
+			Dictionary<string, Microsoft.Office.Interop.Word.Bookmark> dictBookmarks = new Dictionary<string, Microsoft.Office.Interop.Word.Bookmark>();
+			foreach (Microsoft.Office.Interop.Word.Bookmark objBookmark in objDoc.Bookmarks)
+			{
+				dictBookmarks[objBookmark.Name] = objBookmark;
+			}
+			return dictBookmarks;
+		}
+
 
 		private Microsoft.Office.Interop.Word.Application StartWordApplication()
 		{
