@@ -363,9 +363,13 @@ namespace EasyDLConfig
 	file = RemoveExtension(file);
 	string dir = localHTML.Substring(0, localHTML.LastIndexOf('\\') + 1);
       }
+      // The loop below changes the control's active barcode, so the user's selection is saved here
+      // and restored, with the writer closed, when the page is done or fails.
+      int activeBarcode = ezc.ActiveBarcode;
+      System.IO.StreamWriter sw = null;
       //Put together the HTML file....
       try {
-	System.IO.StreamWriter sw = new System.IO.StreamWriter(localHTML);
+	sw = new System.IO.StreamWriter(localHTML);
 
 	sw.WriteLine("<body>");
 	sw.WriteLine("<p><HR>");
@@ -376,9 +380,6 @@ namespace EasyDLConfig
 
 	string imgFile;
 
-	// The loop below changes the control's active barcode, so the user's selection is saved here
-	// and restored after the loop.
-	int activeBarcode = ezc.ActiveBarcode;
 	string strFile = "";
 	int iTmp = 0;
 	// Barcode numbering starts at 1 and includes NumberOfBarcodes. If it is zero, no images are
@@ -409,8 +410,6 @@ namespace EasyDLConfig
 	    }
 	  }
 	}
-	// Not reached if SavePng throws; the catch below only shows the message.
-	ezc.ActiveBarcode = activeBarcode;
 	sw.WriteLine("</p>");
 
 	sw.WriteLine("<script language='javascript'>");
@@ -445,6 +444,12 @@ namespace EasyDLConfig
       }
       catch (Exception ex) {
 	MessageBox.Show(ex.Message, Constants.APP_TITLE);
+      }
+      finally {
+	if (sw != null) {
+	  sw.Close();
+	}
+	ezc.ActiveBarcode = activeBarcode;
       }
     }
 

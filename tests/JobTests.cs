@@ -120,11 +120,21 @@ namespace EasyDLConfig.Tests
     [Fact]
     public void SheetSave_WritesThePageAndAPngThatDecodesToThePayload() {
       string page = Path.Combine(dir, "Sheet.html");
+      string failed = Path.Combine(dir, "Failed.html");
       Driver.Run(d => {
         Compose(d);
-        d.Answer((Action<Form>)(sheet => Driver.Get<Button>(sheet, "btnSaveHTML").PerformClick()), page);
+        d.Answer((Action<Form>)(sheet => {
+          var save = Driver.Get<Button>(sheet, "btnSaveHTML");
+          save.PerformClick();
+          // A folder in the image's place makes the second save fail.
+          Directory.CreateDirectory(Path.Combine(dir, "Failed_01.png"));
+          save.PerformClick();
+        }), page, failed);
         d.Click("cmdGenPDFPrgBarcode");
+        Assert.Single(d.Messages);
       });
+      // The failed save still closes its page, so what it wrote before the failure is on disk.
+      Assert.StartsWith("<body>", File.ReadAllText(failed));
       string png = Path.Combine(dir, "Sheet_01.png");
       Assert.Contains("<img id='imgobj1' src=\"" + png + "\">", File.ReadAllText(page));
       using (var bitmap = new Bitmap(png)) {
