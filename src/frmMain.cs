@@ -1216,6 +1216,16 @@ namespace EasyDLConfig
 				// Saving needs either output fields or delay text.
 				if (lstDataFormat.Items.Count > 0 || txtDelay.Text.Trim() != "")
 				{
+					// Closing the form saves without leaving the delay box, so the delay is checked
+					// here against the limits btnLoad_Click accepts.
+					int iTime = 0;
+					if (txtDelay.Text.Trim() != "" && cmbDelaySeparators.SelectedIndex > 0
+						&& (int.TryParse(txtDelay.Text.Trim(), out iTime) == false || iTime % 5 != 0 || iTime > 5000 || iTime <= 0))
+					{
+						MessageBox.Show("Delay should be a multiple of 5ms and not greater than 5000ms", "EasyDL Configuration Utility");
+						txtDelay.Focus();
+						return;
+					}
 					if (lblStatus.Text.Length != 0)
 					{
 						DialogResult dialogResult = MessageBox.Show("Do you want to replace the existing file?", "EasyDL Configuration Utility", MessageBoxButtons.YesNo);

@@ -219,6 +219,16 @@ namespace EasyDLConfig.Tests
         Assert.Equal(new[] { "Do you want to save the current configuration?" }, d.Messages);
       });
       Assert.Equal("City", (string)XDocument.Load(file).Root.Element("SelectedFields").Element("Field").Attribute("name"));
+      // Closing leaves the delay box without checking it, so saving checks the delay itself.
+      File.Delete(file);
+      Driver.Run(d => {
+        d.Add("lstAvailableFields", "City");
+        d.SetDelay("Tab", "7");
+        d.Answer(DialogResult.Yes, file);
+        d.Main.Close();
+        Assert.Equal("Delay should be a multiple of 5ms and not greater than 5000ms", d.Messages.Last());
+      });
+      Assert.False(File.Exists(file));
     }
 
     [Fact]
