@@ -1627,9 +1627,7 @@ namespace EasyDLConfig
 
 		private void cmbDelaySeparators_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			// This compares the typed character with the text "Tab", the name of the enum value,
-			// not with a tab character.
-			if (e.KeyChar.ToString() == Keys.Tab.ToString())
+			if (e.KeyChar == (char)Keys.Tab)
 			{
 				txtDelay.Enabled = true;
 				txtDelay.Focus();
@@ -1649,7 +1647,7 @@ namespace EasyDLConfig
 
 		private void frmMain_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (e.KeyChar.ToString() == Keys.Tab.ToString() && cmbDelaySeparators.Focused == true)
+			if (e.KeyChar == (char)Keys.Tab && cmbDelaySeparators.Focused == true)
 			{
 				txtDelay.Enabled = true;
 				txtDelay.Focus();

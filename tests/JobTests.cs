@@ -80,6 +80,12 @@ namespace EasyDLConfig.Tests
         Assert.True(d.Get<Button>("cmdGenPDFPrgBarcode").Enabled && d.Get<Button>("btnSave").Enabled && d.Get<Button>("cmdClearAll").Enabled);
         Assert.Empty(d.Messages);
       });
+      // Tab pressed in the separator box after a separator is picked there moves on to the delay.
+      Driver.Run(d => {
+        d.Select("cmbDelaySeparators", "Tab");
+        Driver.Raise(d.Get<ComboBox>("cmbDelaySeparators"), "OnKeyPress", new KeyPressEventArgs('\t'));
+        Assert.True(d.Get<TextBox>("txtDelay").Enabled);
+      });
     }
 
     [Fact]
