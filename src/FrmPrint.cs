@@ -65,7 +65,7 @@ namespace EasyDLConfig
     protected override void OnKeyPress(KeyPressEventArgs e) {
       // Swallows Enter and Escape as key characters; closing on Escape happens in
       // FrmPrint_KeyPress, which still receives the event.
-      if ((e.KeyChar == 13) || (e.KeyChar == 27)) {
+      if ((e.KeyChar == (char)Keys.Enter) || (e.KeyChar == (char)Keys.Escape)) {
 	e.Handled = true;
       }
       base.OnKeyPress(e);
@@ -122,7 +122,7 @@ namespace EasyDLConfig
       txtFooter.Text = "Configuration: " + ezc.Tag;
       // Replaces the designer default of 2 with 1. Setting Value raises ValueChanged, which builds
       // the page once before RefreshBarcode runs.
-      udFactor.Value = int.Parse("1");
+      udFactor.Value = 1;
     }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace EasyDLConfig
             this.btnPreviewHTML.Size = new System.Drawing.Size(127, 24);
             this.btnPreviewHTML.TabIndex = 16;
             this.btnPreviewHTML.Text = "Preview...";
-            this.btnPreviewHTML.Click += new System.EventHandler(this.button1_Click);
+            this.btnPreviewHTML.Click += new System.EventHandler(this.btnPreviewHTML_Click);
             // 
             // udFactor
             // 
@@ -361,7 +361,6 @@ namespace EasyDLConfig
 	// string is used.
 	file = localHTML.Substring(localHTML.LastIndexOf('\\') + 1);
 	file = RemoveExtension(file);
-	string dir = localHTML.Substring(0, localHTML.LastIndexOf('\\') + 1);
       }
       // The loop below changes the control's active barcode, so the user's selection is saved here
       // and restored, with the writer closed, when the page is done or fails.
@@ -466,7 +465,7 @@ namespace EasyDLConfig
 
     private void FrmPrint_KeyPress(object sender, KeyPressEventArgs e) {
       //We close this form on esc
-      if (e.KeyChar ==  27) {
+      if (e.KeyChar == (char)Keys.Escape) {
 	Close();
       }
     }
@@ -556,7 +555,7 @@ namespace EasyDLConfig
       }
     #endregion
 
-    private void button1_Click(object sender, EventArgs e) {
+    private void btnPreviewHTML_Click(object sender, EventArgs e) {
       try {
 	axBrowser.ShowPrintPreviewDialog();
       } catch (Exception) {

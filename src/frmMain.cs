@@ -570,9 +570,7 @@ namespace EasyDLConfig
 		private string Append_date(string strFormat)
 		{
 			string functionReturnValue = null;
-			string tmp = null;
-			tmp = strFormat;
-			switch (tmp)
+			switch (strFormat)
 			{
 				case "mm/dd/yyyy":
 					functionReturnValue = "d0";
@@ -613,9 +611,7 @@ namespace EasyDLConfig
 		private string Append_field(string strText)
 		{
 			string functionReturnValue = null;
-			string tmp = null;
-			tmp = strText;
-			switch (tmp)
+			switch (strText)
 			{
 				case "First Name":
 					functionReturnValue = "f12";
@@ -706,9 +702,7 @@ namespace EasyDLConfig
 		private string getASCII(string strSeparator)
 		{
 			string functionReturnValue = null;
-			string tmp = null;
-			tmp = strSeparator;
-			switch (tmp)
+			switch (strSeparator)
 			{
 				case "Tab":
 					functionReturnValue = "09";
@@ -858,7 +852,7 @@ namespace EasyDLConfig
 				// result is "9902F00003[0/M/d0/f12/s0X2C/f14]".
 				for (i = 0; i <= lstDataFormat.Items.Count - 1; i++)
 				{
-					strRaw = strRaw + Append_field(Convert.ToString(lstDataFormat.GetItemText(lstDataFormat.Items[i])));
+					strRaw = strRaw + Append_field(lstDataFormat.GetItemText(lstDataFormat.Items[i]));
 
 					if (i == lstDataFormat.Items.Count - 1)
 					{
@@ -913,36 +907,36 @@ namespace EasyDLConfig
 
 		private void MoveSelectedItemUp(ListBox Box)
 		{
-			int nTps = Box.SelectedIndex;
-			object itmTps = Box.SelectedItem;
+			int nIndex = Box.SelectedIndex;
+			object selectedItem = Box.SelectedItem;
 
 			// The first item (index 0) cannot move up, and an empty selection (-1) is ignored.
-			if (nTps > 0)
+			if (nIndex > 0)
 			{
 				//Move Item Up
-				Box.Items.RemoveAt(nTps);
-				Box.Items.Insert(nTps - 1, itmTps);
+				Box.Items.RemoveAt(nIndex);
+				Box.Items.Insert(nIndex - 1, selectedItem);
 
 				//Show that the move took place
-				Box.SelectedIndex = nTps - 1;
+				Box.SelectedIndex = nIndex - 1;
 			}
 		}
 
 		private void MoveSelectedItemDown(ListBox Box)
 		{
-			int nTps = Box.SelectedIndex;
-			object itmTps = Box.SelectedItem;
+			int nIndex = Box.SelectedIndex;
+			object selectedItem = Box.SelectedItem;
 
 			// The upper bound is read from lstDataFormat rather than from Box, so this is only
 			// used with that list.
-			if (nTps > -1 & nTps < lstDataFormat.Items.Count - 1)
+			if (nIndex > -1 & nIndex < lstDataFormat.Items.Count - 1)
 			{
 				//Move Item Down
-				Box.Items.RemoveAt(nTps);
-				Box.Items.Insert(nTps + 1, itmTps);
+				Box.Items.RemoveAt(nIndex);
+				Box.Items.Insert(nIndex + 1, selectedItem);
 
 				//Show that the move took place
-				Box.SelectedIndex = nTps + 1;
+				Box.SelectedIndex = nIndex + 1;
 			}
 		}
 
@@ -1035,18 +1029,18 @@ namespace EasyDLConfig
 						clearStatus();
 						XmlNodeList nodeFields;
 
-						XmlNode childNode = node.SelectSingleNode("//Delay");
+						XmlNode delayNode = node.SelectSingleNode("//Delay");
 
-						if (childNode != null && childNode.NodeType != XmlNodeType.Comment)
+						if (delayNode != null && delayNode.NodeType != XmlNodeType.Comment)
 						{
 							int iTime = 0;
 							string tmpDelay = "";
 
 							// A Delay element without a "name" or "value" attribute throws, and
 							// the outer catch reports the file as corrupted.
-							if (cmbDelaySeparators.Items.Contains(childNode.Attributes["name"].Value.ToString()) == true)
+							if (cmbDelaySeparators.Items.Contains(delayNode.Attributes["name"].Value) == true)
 							{
-								cmbDelaySeparators.SelectedItem = childNode.Attributes["name"].Value.ToString();
+								cmbDelaySeparators.SelectedItem = delayNode.Attributes["name"].Value;
 							}
 							else
 							{
@@ -1055,7 +1049,7 @@ namespace EasyDLConfig
 								return;
 							}
 
-							tmpDelay = childNode.Attributes["value"].Value.ToString();
+							tmpDelay = delayNode.Attributes["value"].Value;
 							if (int.TryParse(tmpDelay, out iTime) == false)
 							{
 								clearStatus();
@@ -1085,16 +1079,16 @@ namespace EasyDLConfig
 							clearStatus();
 						}
 
-						XmlNode childNode1 = node.SelectSingleNode("//Format");
+						XmlNode formatNode = node.SelectSingleNode("//Format");
 
 						// Without a Format element isValid stays false, and the field list is
 						// cleared further down even when a delay was loaded.
-						if (childNode1 != null && childNode1.NodeType != XmlNodeType.Comment)
+						if (formatNode != null && formatNode.NodeType != XmlNodeType.Comment)
 						{
 							isValid = true;
-							if (lstDateFormat.Items.Contains(childNode1.Attributes["value"].Value.ToString()) == true)
+							if (lstDateFormat.Items.Contains(formatNode.Attributes["value"].Value) == true)
 							{
-								lstDateFormat.SelectedItem = childNode1.Attributes["value"].Value.ToString();
+								lstDateFormat.SelectedItem = formatNode.Attributes["value"].Value;
 							}
 							else
 							{
@@ -1128,11 +1122,11 @@ namespace EasyDLConfig
 
 										// A field name is accepted if it is either a data field or
 										// a separator, and the exact display text must match.
-										hasNode = lstAvailableFields.Items.Contains(nd.Attributes["name"].Value.ToString()) == true || lstMultiSeparators.Items.Contains(nd.Attributes["name"].Value.ToString()) == true ? true : false;
+										hasNode = lstAvailableFields.Items.Contains(nd.Attributes["name"].Value) == true || lstMultiSeparators.Items.Contains(nd.Attributes["name"].Value) == true;
 
 										if (hasNode)
 										{
-											lst.Add(nd.Attributes["name"].Value.ToString());
+											lst.Add(nd.Attributes["name"].Value);
 										}
 										else
 										{
@@ -1665,9 +1659,9 @@ namespace EasyDLConfig
 			}
 		}
 
-		private void frmMain_KeyPress(object sender, KeyEventArgs e)
+		private void frmMain_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (e.KeyCode.ToString() == Keys.Tab.ToString() && cmbDelaySeparators.Focused == true)
+			if (e.KeyCode == Keys.Tab && cmbDelaySeparators.Focused == true)
 			{
 				txtDelay.Enabled = true;
 				txtDelay.Focus();
@@ -1687,7 +1681,7 @@ namespace EasyDLConfig
 
 		private void cmbDelaySeparators_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (e.KeyCode.ToString() == Keys.Tab.ToString() && cmbDelaySeparators.Focused == true)
+			if (e.KeyCode == Keys.Tab && cmbDelaySeparators.Focused == true)
 			{
 				txtDelay.Enabled = true;
 				txtDelay.Focus();
