@@ -491,7 +491,7 @@ namespace EasyDLConfig
 	// Prints whatever the browser shows, which is the page from the last rebuild.
 	axBrowser.Print();
       } catch (Exception) {
-	MessageBox.Show("Unable to perform the operation", Constants.APP_TITLE);
+	MessageBox.Show(Constants.ERR_PREVFAIL, Constants.APP_TITLE);
       }
     }
 
@@ -511,7 +511,7 @@ namespace EasyDLConfig
 
 	// The check is case-sensitive, so a name typed as ".HTML" is refused.
 	if (!dlgSave.FileName.EndsWith(".html")) {
-	  MessageBox.Show("Unable to save file in the specified format.", Constants.APP_TITLE);
+	  MessageBox.Show(Constants.ERR_INVALID_FORMAT, Constants.APP_TITLE);
 	}
 	else {
 	  UpdateHTML(dlgSave.FileName);
@@ -559,7 +559,7 @@ namespace EasyDLConfig
       try {
 	axBrowser.ShowPrintPreviewDialog();
       } catch (Exception) {
-	MessageBox.Show("Unable to perform the operation", Constants.APP_TITLE);
+	MessageBox.Show(Constants.ERR_PREVFAIL, Constants.APP_TITLE);
       }
     }
   }

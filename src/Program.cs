@@ -17,7 +17,7 @@ namespace EasyDLConfig
                 Application.SetCompatibleTextRenderingDefault(false);
                 Application.Run(new frmMain());
             } catch (Exception) {
-              MessageBox.Show("Unable to load. Re-installing the application may resolve the problem.", "EasyDL Configuration Utility");
+              MessageBox.Show(Constants.ERR_COMPONENTS_MISSING, Constants.APP_TITLE);
             }
             
         }

@@ -551,7 +551,7 @@ namespace EasyDLConfig
 			lstDateFormat.Items.Add("yyyy/dd/mm");
 			lstDateFormat.SelectedIndex = 0;
 
-			cmbDelaySeparators.Items.Add("-- Select One --");
+			cmbDelaySeparators.Items.Add(Constants.IDS_DELAY_SEP_DEF);
 			cmbDelaySeparators.Items.Add("Tab");
 			cmbDelaySeparators.Items.Add("Carriage Return     CR");
 			cmbDelaySeparators.Items.Add("Comma                    ,");
@@ -875,7 +875,7 @@ namespace EasyDLConfig
 				// of 5. For example, 250 ms gives 50, and with Tab the text is
 				// "DLYCRX50;DLY_XX09".
 				delays = Convert.ToInt32(txtDelay.Text.Trim()) / 5;
-				strDelay = "DLYCRX" + delays.ToString() + ";DLY_XX" + getASCII(cmbDelaySeparators.SelectedItem.ToString());
+				strDelay = Constants.IDS_DELAY_AMT + delays.ToString() + ";" + Constants.IDS_DELAY_CHAR + getASCII(cmbDelaySeparators.SelectedItem.ToString());
 				// A ";" joins the field part and the delay part only when both exist, so a
 				// delay-only barcode does not start with ";".
 				if (strRaw != "")
@@ -893,7 +893,7 @@ namespace EasyDLConfig
 
 		private void cmdClearAll_Click(object sender, System.EventArgs e)
 		{
-			DialogResult dialogResult = MessageBox.Show("Are you sure you want to clear the selected configuration?", "EasyDL Configuration Utility", MessageBoxButtons.YesNo);
+			DialogResult dialogResult = MessageBox.Show(Constants.ERR_CLEAR, Constants.APP_TITLE, MessageBoxButtons.YesNo);
 			if (dialogResult == DialogResult.Yes)
 			{
 				clearStatus();
@@ -950,12 +950,12 @@ namespace EasyDLConfig
 			UpdateBarcode();
 			try
 			{
-				FrmPrint printForm = new FrmPrint(ezc, "EasyDL Configuration Utility");
+				FrmPrint printForm = new FrmPrint(ezc, Constants.APP_TITLE);
 				printForm.ShowDialog(this);
 			}
 			catch (Exception)
 			{
-				MessageBox.Show("Unable to load. Re-installing the application may resolve the problem.", "EasyDL Configuration Utility");
+				MessageBox.Show(Constants.ERR_COMPONENTS_MISSING, Constants.APP_TITLE);
 			}
 		}
 
@@ -1020,7 +1020,7 @@ namespace EasyDLConfig
 					enableButtons();
 
 					ArrayList lst = null;
-					XmlNode node = doc.SelectSingleNode("//ProgConfig");
+					XmlNode node = doc.SelectSingleNode("//" + Constants.IDS_NODE_PROGRAMCONFIG);
 					if (node != null)
 					{
 						lst = new ArrayList();
@@ -1029,7 +1029,7 @@ namespace EasyDLConfig
 						clearStatus();
 						XmlNodeList nodeFields;
 
-						XmlNode delayNode = node.SelectSingleNode("//Delay");
+						XmlNode delayNode = node.SelectSingleNode("//" + Constants.IDS_DELAYS);
 
 						if (delayNode != null && delayNode.NodeType != XmlNodeType.Comment)
 						{
@@ -1038,22 +1038,22 @@ namespace EasyDLConfig
 
 							// A Delay element without a "name" or "value" attribute throws, and
 							// the outer catch reports the file as corrupted.
-							if (cmbDelaySeparators.Items.Contains(delayNode.Attributes["name"].Value) == true)
+							if (cmbDelaySeparators.Items.Contains(delayNode.Attributes[Constants.IDS_NODE_NAME].Value) == true)
 							{
-								cmbDelaySeparators.SelectedItem = delayNode.Attributes["name"].Value;
+								cmbDelaySeparators.SelectedItem = delayNode.Attributes[Constants.IDS_NODE_NAME].Value;
 							}
 							else
 							{
 								clearStatus();
-								MessageBox.Show("Unable to load the file because it is either not a supported file type or the file has been corrupted.", "EasyDL Configuration Utility");
+								MessageBox.Show(Constants.ERR_INVALID_FILE, Constants.APP_TITLE);
 								return;
 							}
 
-							tmpDelay = delayNode.Attributes["value"].Value;
+							tmpDelay = delayNode.Attributes[Constants.IDS_FIELD_ATTRIBUTE].Value;
 							if (int.TryParse(tmpDelay, out iTime) == false)
 							{
 								clearStatus();
-								MessageBox.Show("Unable to load the file because it is either not a supported file type or the file has been corrupted.", "EasyDL Configuration Utility");
+								MessageBox.Show(Constants.ERR_INVALID_FILE, Constants.APP_TITLE);
 								return;
 							}
 
@@ -1065,12 +1065,12 @@ namespace EasyDLConfig
 								txtDelay.Text = tmpDelay;
 								lblStatus.Visible = true;
 								lblStatus.Text = "";
-								lblStatus.Text = "Loaded " + strFilePath;
+								lblStatus.Text = Constants.STATUS_LOAD + strFilePath;
 							}
 							else
 							{
 								clearStatus();
-								MessageBox.Show("Unable to load the file because it is either not a supported file type or the file has been corrupted.", "EasyDL Configuration Utility");
+								MessageBox.Show(Constants.ERR_INVALID_FILE, Constants.APP_TITLE);
 								return;
 							}
 						}
@@ -1079,59 +1079,59 @@ namespace EasyDLConfig
 							clearStatus();
 						}
 
-						XmlNode formatNode = node.SelectSingleNode("//Format");
+						XmlNode formatNode = node.SelectSingleNode("//" + Constants.IDS_FORMAT);
 
 						// Without a Format element isValid stays false, and the field list is
 						// cleared further down even when a delay was loaded.
 						if (formatNode != null && formatNode.NodeType != XmlNodeType.Comment)
 						{
 							isValid = true;
-							if (lstDateFormat.Items.Contains(formatNode.Attributes["value"].Value) == true)
+							if (lstDateFormat.Items.Contains(formatNode.Attributes[Constants.IDS_FIELD_ATTRIBUTE].Value) == true)
 							{
-								lstDateFormat.SelectedItem = formatNode.Attributes["value"].Value;
+								lstDateFormat.SelectedItem = formatNode.Attributes[Constants.IDS_FIELD_ATTRIBUTE].Value;
 							}
 							else
 							{
 								isValid = false;
 								clearStatus();
-								MessageBox.Show("Unable to load the file because it is either not a supported file type or the file has been corrupted.", "EasyDL Configuration Utility");
+								MessageBox.Show(Constants.ERR_INVALID_FILE, Constants.APP_TITLE);
 								return;
 							}
 						} 
 						
 						if(isValid)
 						{
-							if (node.SelectSingleNode("SelectedFields") != null)
+							if (node.SelectSingleNode(Constants.SELECTED_FIELDS) != null)
 							{
 								// node["SelectedFields"] looks only at direct children, so it
 								// matches the check above, unlike the "//" searches used for Delay
 								// and Format.
-								nodeFields = node["SelectedFields"].ChildNodes;
+								nodeFields = node[Constants.SELECTED_FIELDS].ChildNodes;
 
 								foreach (XmlNode nd in nodeFields)
 								{
 									if (nd.NodeType != XmlNodeType.Comment)
 									{
-										if (nd.Name != "Field")
+										if (nd.Name != Constants.IDS_FIELD)
 										{
 											clearStatus();
-											MessageBox.Show("Unable to load the file because it is either not a supported file type or the file has been corrupted.", "EasyDL Configuration Utility");
+											MessageBox.Show(Constants.ERR_INVALID_FILE, Constants.APP_TITLE);
 											return;
 										}
 										bool hasNode = false;
 
 										// A field name is accepted if it is either a data field or
 										// a separator, and the exact display text must match.
-										hasNode = lstAvailableFields.Items.Contains(nd.Attributes["name"].Value) == true || lstMultiSeparators.Items.Contains(nd.Attributes["name"].Value) == true;
+										hasNode = lstAvailableFields.Items.Contains(nd.Attributes[Constants.IDS_NODE_NAME].Value) == true || lstMultiSeparators.Items.Contains(nd.Attributes[Constants.IDS_NODE_NAME].Value) == true;
 
 										if (hasNode)
 										{
-											lst.Add(nd.Attributes["name"].Value);
+											lst.Add(nd.Attributes[Constants.IDS_NODE_NAME].Value);
 										}
 										else
 										{
 											clearStatus();
-											MessageBox.Show("Unable to load the file because it is either not a supported file type or the file has been corrupted.", "EasyDL Configuration Utility");
+											MessageBox.Show(Constants.ERR_INVALID_FILE, Constants.APP_TITLE);
 											return;
 										}
 									}							
@@ -1150,7 +1150,7 @@ namespace EasyDLConfig
 									// lblStatus holds "Loaded " plus the path; btnSave_Click
 									// strips that prefix to find the file to overwrite, so the two
 									// texts must stay in step.
-									lblStatus.Text = "Loaded " + strFilePath;
+									lblStatus.Text = Constants.STATUS_LOAD + strFilePath;
 									lstDataFormat.SelectedIndex = lstDataFormat.Items.Count - 1;
 								}
 								enableButtons();
@@ -1158,7 +1158,7 @@ namespace EasyDLConfig
 							else
 							{
 								clearStatus();
-								MessageBox.Show("Unable to load the file because it is either not a supported file type or the file has been corrupted.", "EasyDL Configuration Utility");
+								MessageBox.Show(Constants.ERR_INVALID_FILE, Constants.APP_TITLE);
 							}
 						}
 						else
@@ -1170,7 +1170,7 @@ namespace EasyDLConfig
 					else
 					{
 						clearStatus();
-						MessageBox.Show("Unable to load the file because it is either not a supported file type or the file has been corrupted.", "EasyDL Configuration Utility");
+						MessageBox.Show(Constants.ERR_INVALID_FILE, Constants.APP_TITLE);
 					}
 				}
 				else
@@ -1181,7 +1181,7 @@ namespace EasyDLConfig
 			catch (Exception)
 			{
 				clearStatus();
-				MessageBox.Show("Unable to load the file because it is either not a supported file type or the file has been corrupted.", "EasyDL Configuration Utility");
+				MessageBox.Show(Constants.ERR_INVALID_FILE, Constants.APP_TITLE);
 			}
 		}
 
@@ -1216,18 +1216,18 @@ namespace EasyDLConfig
 					if (txtDelay.Text.Trim() != "" && cmbDelaySeparators.SelectedIndex > 0
 						&& (int.TryParse(txtDelay.Text.Trim(), out iTime) == false || iTime % 5 != 0 || iTime > 5000 || iTime <= 0))
 					{
-						MessageBox.Show("Delay should be a multiple of 5ms and not greater than 5000ms", "EasyDL Configuration Utility");
+						MessageBox.Show(Constants.MSG_DELAYS_VALID, Constants.APP_TITLE);
 						txtDelay.Focus();
 						return;
 					}
 					if (lblStatus.Text.Length != 0)
 					{
-						DialogResult dialogResult = MessageBox.Show("Do you want to replace the existing file?", "EasyDL Configuration Utility", MessageBoxButtons.YesNo);
+						DialogResult dialogResult = MessageBox.Show(Constants.MSG_ON_REPLACE_SAVE, Constants.APP_TITLE, MessageBoxButtons.YesNo);
 						if (dialogResult == DialogResult.Yes)
 						{
 							// Relies on lblStatus.Text being exactly "Loaded " plus the path, as
 							// set when loading.
-							strFilePath = lblStatus.Text.Replace("Loaded ", "");
+							strFilePath = lblStatus.Text.Replace(Constants.STATUS_LOAD, "");
 						}
 						else
 						{
@@ -1235,7 +1235,7 @@ namespace EasyDLConfig
 							saveFileDialog1.AddExtension = true;
 							saveFileDialog1.DefaultExt = ".xml";
 							saveFileDialog1.Filter = "xml(*.xml)|*.xml";
-							saveFileDialog1.FileName = "EasyDL_Config.xml";
+							saveFileDialog1.FileName = Constants.IDS_SAVE_FILE_NAME;
 
 							if (saveFileDialog1.ShowDialog() == DialogResult.OK)
 							{
@@ -1243,7 +1243,7 @@ namespace EasyDLConfig
 								// ".XML" is refused.
 								if (saveFileDialog1.FileName.EndsWith(".xml") == false)
 								{
-									MessageBox.Show("Unable to save file in the specified format.", "EasyDL Configuration Utility");
+									MessageBox.Show(Constants.ERR_INVALID_FORMAT, Constants.APP_TITLE);
 									return;
 								}
 								else
@@ -1264,12 +1264,12 @@ namespace EasyDLConfig
 						saveFileDialog1.AddExtension = true;
 						saveFileDialog1.DefaultExt = ".xml";
 						saveFileDialog1.Filter = "xml(*.xml)|*.xml";
-						saveFileDialog1.FileName = "EasyDL_Config.xml";
+						saveFileDialog1.FileName = Constants.IDS_SAVE_FILE_NAME;
 						if (saveFileDialog1.ShowDialog() == DialogResult.OK)
 						{
 							if (saveFileDialog1.FileName.EndsWith(".xml") == false)
 							{
-								MessageBox.Show("Unable to save file in the specified format.", "EasyDL Configuration Utility");
+								MessageBox.Show(Constants.ERR_INVALID_FORMAT, Constants.APP_TITLE);
 								return;
 							}
 							else
@@ -1290,29 +1290,29 @@ namespace EasyDLConfig
 					XmlTextWriter tw = new XmlTextWriter(strFilePath, System.Text.Encoding.UTF8);
 
 					tw.WriteStartDocument();
-					tw.WriteStartElement("ProgConfig");
+					tw.WriteStartElement(Constants.IDS_NODE_PROGRAMCONFIG);
 					// The element order written here (Delay, Format, SelectedFields) is the order
 					// btnLoad_Click expects; Format and SelectedFields are only written when
 					// fields exist.
 					if (txtDelay.Text.Trim() != "" && cmbDelaySeparators.SelectedIndex > 0)
 					{
-						tw.WriteStartElement("Delay");
-						tw.WriteAttributeString("name", cmbDelaySeparators.SelectedItem.ToString());
-						tw.WriteAttributeString("value", txtDelay.Text.Trim());
+						tw.WriteStartElement(Constants.IDS_DELAYS);
+						tw.WriteAttributeString(Constants.IDS_NODE_NAME, cmbDelaySeparators.SelectedItem.ToString());
+						tw.WriteAttributeString(Constants.IDS_FIELD_ATTRIBUTE, txtDelay.Text.Trim());
 						tw.WriteEndElement();
 					}
 					if (lstDataFormat.Items.Count > 0)
 					{
-						tw.WriteStartElement("Format");
-						tw.WriteAttributeString("value", tmpDateFormat);
+						tw.WriteStartElement(Constants.IDS_FORMAT);
+						tw.WriteAttributeString(Constants.IDS_FIELD_ATTRIBUTE, tmpDateFormat);
 						tw.WriteEndElement();
 
-						tw.WriteStartElement("SelectedFields");			
+						tw.WriteStartElement(Constants.SELECTED_FIELDS);			
 						for (int i = 0; i < lstDataFormat.Items.Count; i++)
 						{
 							string tmpTxt = lstDataFormat.Items[i].ToString();
-							tw.WriteStartElement("Field");
-							tw.WriteAttributeString("name", tmpTxt);
+							tw.WriteStartElement(Constants.IDS_FIELD);
+							tw.WriteAttributeString(Constants.IDS_NODE_NAME, tmpTxt);
 							tw.WriteEndElement();
 						}
 					}
@@ -1338,7 +1338,7 @@ namespace EasyDLConfig
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(ex.Message, "EasyDL Configuration Utility");
+				MessageBox.Show(ex.Message, Constants.APP_TITLE);
 			}
 		}
 
@@ -1346,7 +1346,7 @@ namespace EasyDLConfig
 		{
 			if (lstDataFormat.Items.Count > 0)
 			{
-				DialogResult dialogResult = MessageBox.Show("Do you want to save the current configuration?", "EasyDL Configuration Utility", MessageBoxButtons.YesNo);
+				DialogResult dialogResult = MessageBox.Show(Constants.MSG_ON_EXIT, Constants.APP_TITLE, MessageBoxButtons.YesNo);
 				if (dialogResult == DialogResult.Yes)
 				{
 					// Passing null for the event args is harmless because btnSave_Click does not
@@ -1401,7 +1401,7 @@ namespace EasyDLConfig
 				if (int.TryParse(txtDelay.Text.Trim(), out iTime) == false)
 				{
 					iTime = 0;
-					MessageBox.Show("Delay should be a multiple of 5ms and not greater than 5000ms", "EasyDL Configuration Utility");
+					MessageBox.Show(Constants.MSG_DELAYS_VALID, Constants.APP_TITLE);
 					txtDelay.Focus();
 				}
 				else
@@ -1414,7 +1414,7 @@ namespace EasyDLConfig
 					}
 					else
 					{
-						MessageBox.Show("Delay should be a multiple of 5ms and not greater than 5000ms", "EasyDL Configuration Utility");
+						MessageBox.Show(Constants.MSG_DELAYS_VALID, Constants.APP_TITLE);
 						txtDelay.Focus();
 					}
 				}
@@ -1474,20 +1474,20 @@ namespace EasyDLConfig
 				// The help document is looked for in the folder of the executable.
 				pos = appPath.LastIndexOf('\\');
 				String parentFolder = appPath.Substring(0, pos+1);
-				object filename = parentFolder + "EasyDL Configuration Utility Quick Start.doc";
+				object filename = parentFolder + Constants.HELP_DOCUMENT;
 
 				if (File.Exists(filename.ToString()) == true)
 				{
-					OpenDocumentAndGotoBookmark(filename, "Inserting_Delays");
+					OpenDocumentAndGotoBookmark(filename, Constants.DOC_BOOKMARK);
 				}
 				else
 				{
-					MessageBox.Show("Unable to locate EasyDL Configuration Utility Quick Start document. Re-installing the application may help.", "EasyDL Configuration Utility");
+					MessageBox.Show(Constants.ERR_FILE_NOT_FOUND, Constants.APP_TITLE);
 				}
 			}
 			catch (Exception)
 			{
-				MessageBox.Show("Unable to load EasyDL Configuration Utility Quick Start document. Re-installing the application may help.", "EasyDL Configuration Utility");
+				MessageBox.Show(Constants.ERR_WORDFAIL, Constants.APP_TITLE);
 			}
 		}
 
@@ -1550,7 +1550,7 @@ namespace EasyDLConfig
 
 		private Microsoft.Office.Interop.Word.Application StartWordApplication()
 		{
-			return this.StartApplication("WINWORD", "Word.Application") as Microsoft.Office.Interop.Word.Application;
+			return this.StartApplication(Constants.WORD_PROCESSNAME, Constants.WORD_APPLICATIONNAME) as Microsoft.Office.Interop.Word.Application;
 		}
 
 		
@@ -1591,7 +1591,7 @@ namespace EasyDLConfig
 		{
 			// Choosing any real separator enables the delay box and moves focus to it. Going back
 			// to the placeholder clears and disables the box, so a stale delay is never kept.
-			if (cmbDelaySeparators.Text != "-- Select One --" || cmbDelaySeparators.SelectedIndex > 0)
+			if (cmbDelaySeparators.Text != Constants.IDS_DELAY_SEP_DEF || cmbDelaySeparators.SelectedIndex > 0)
 			{
 				txtDelay.Enabled = true;
 				txtDelay.Focus();
@@ -1606,7 +1606,7 @@ namespace EasyDLConfig
 
 		private void cmbDelaySeparators_Leave(object sender, EventArgs e)
 		{
-			if (cmbDelaySeparators.Text != "-- Select One --" || cmbDelaySeparators.SelectedIndex > 0)
+			if (cmbDelaySeparators.Text != Constants.IDS_DELAY_SEP_DEF || cmbDelaySeparators.SelectedIndex > 0)
 			{
 				txtDelay.Enabled = true;
 				txtDelay.Focus();
@@ -1625,7 +1625,7 @@ namespace EasyDLConfig
 			{
 				txtDelay.Enabled = true;
 				txtDelay.Focus();
-				if (cmbDelaySeparators.Text != "-- Select One --" || cmbDelaySeparators.SelectedIndex > 0)
+				if (cmbDelaySeparators.Text != Constants.IDS_DELAY_SEP_DEF || cmbDelaySeparators.SelectedIndex > 0)
 				{
 					txtDelay.Enabled = true;
 					txtDelay.Focus();
@@ -1645,7 +1645,7 @@ namespace EasyDLConfig
 			{
 				txtDelay.Enabled = true;
 				txtDelay.Focus();
-				if (cmbDelaySeparators.Text != "-- Select One --" || cmbDelaySeparators.SelectedIndex > 0)
+				if (cmbDelaySeparators.Text != Constants.IDS_DELAY_SEP_DEF || cmbDelaySeparators.SelectedIndex > 0)
 				{
 					txtDelay.Enabled = true;
 					txtDelay.Focus();
@@ -1665,7 +1665,7 @@ namespace EasyDLConfig
 			{
 				txtDelay.Enabled = true;
 				txtDelay.Focus();
-				if (cmbDelaySeparators.Text != "-- Select One --" || cmbDelaySeparators.SelectedIndex > 0)
+				if (cmbDelaySeparators.Text != Constants.IDS_DELAY_SEP_DEF || cmbDelaySeparators.SelectedIndex > 0)
 				{
 					txtDelay.Enabled = true;
 					txtDelay.Focus();
@@ -1685,7 +1685,7 @@ namespace EasyDLConfig
 			{
 				txtDelay.Enabled = true;
 				txtDelay.Focus();
-				if (cmbDelaySeparators.Text != "-- Select One --" || cmbDelaySeparators.SelectedIndex > 0)
+				if (cmbDelaySeparators.Text != Constants.IDS_DELAY_SEP_DEF || cmbDelaySeparators.SelectedIndex > 0)
 				{
 					txtDelay.Enabled = true;
 					txtDelay.Focus();
