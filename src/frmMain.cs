@@ -1526,7 +1526,7 @@ namespace EasyDLConfig
 
 			if (dictDocBookmarks.ContainsKey(strBookmarkname))// if required bookmark is there in the document
 			{
-				Microsoft.Office.Interop.Word.Bookmark objBookMark = (Microsoft.Office.Interop.Word.Bookmark)dictDocBookmarks[strBookmarkname];
+				Microsoft.Office.Interop.Word.Bookmark objBookMark = dictDocBookmarks[strBookmarkname];
 				objBookMark.Select();
 			}
 
