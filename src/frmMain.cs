@@ -1059,7 +1059,7 @@ namespace EasyDLConfig
 
 							// These are the same delay limits txtDelay_Leave enforces: greater
 							// than 0, at most 5000, and a multiple of 5.
-							if (iTime % 5 == 0 && iTime <= 5000 && iTime > 0)
+							if (IsValidDelay(iTime))
 							{
 								txtDelay.Enabled = true;
 								txtDelay.Text = tmpDelay;
@@ -1214,7 +1214,7 @@ namespace EasyDLConfig
 					// here against the limits btnLoad_Click accepts.
 					int iTime = 0;
 					if (txtDelay.Text.Trim() != "" && cmbDelaySeparators.SelectedIndex > 0
-						&& (int.TryParse(txtDelay.Text.Trim(), out iTime) == false || iTime % 5 != 0 || iTime > 5000 || iTime <= 0))
+						&& (int.TryParse(txtDelay.Text.Trim(), out iTime) == false || IsValidDelay(iTime) == false))
 					{
 						MessageBox.Show(Constants.MSG_DELAYS_VALID, Constants.APP_TITLE);
 						txtDelay.Focus();
@@ -1391,6 +1391,15 @@ namespace EasyDLConfig
 		/// Checks the delay when focus leaves the box. An invalid value keeps the focus here with a
 		/// message, but the text stays in the box.
 		/// </summary>
+		/// <summary>
+		/// The delay rule that loading, saving and leaving the delay box all apply: greater than
+		/// 0, at most 5000, and a multiple of 5.
+		/// </summary>
+		private static bool IsValidDelay(int iTime)
+		{
+			return iTime % 5 == 0 && iTime <= 5000 && iTime > 0;
+		}
+
 		private void txtDelay_Leave(object sender, EventArgs e)
 		{
 			int iTime = 0;
@@ -1406,7 +1415,7 @@ namespace EasyDLConfig
 				}
 				else
 				{
-					if (iTime % 5 == 0 && iTime <= 5000 && iTime > 0)
+					if (IsValidDelay(iTime))
 					{
 						cmdGenPDFPrgBarcode.Enabled = true;
 						btnSave.Enabled = true;
